@@ -31,27 +31,35 @@ namespace de.quaromex.mellavia.csharp2008.OrakelMaschine
 					// Clients are served one at a time, so the next accept waits until this client
 					// is handled.
 					TcpClient unClient = monListener.AcceptTcpClient();
-					StreamReader monLecteur = new StreamReader(unClient.GetStream());
-					// This blocks until a newline or end of stream arrives, and returns null if
-					// the client disconnects first.
-					sUmgebungsbedingung = monLecteur.ReadLine();
-					Console.WriteLine(sUmgebungsbedingung);
-					Orakel monOrakel = new Orakel();
-					string sProphezeiung = monOrakel.FragPythia(sUmgebungsbedingung);
-					if(sProphezeiung != null)
+					try
 					{
-						Console.WriteLine(sProphezeiung);
-						StreamWriter monEcrivain = new StreamWriter(unClient.GetStream());
-						monEcrivain.Write(sProphezeiung);
-						// Closing the writer flushes the prophecy and also closes the network
-						// stream, which ends the client's connection.
-						monEcrivain.Close();
-					}					
+						StreamReader monLecteur = new StreamReader(unClient.GetStream());
+						// This blocks until a newline or end of stream arrives, and returns null if
+						// the client disconnects first.
+						sUmgebungsbedingung = monLecteur.ReadLine();
+						Console.WriteLine(sUmgebungsbedingung);
+						Orakel monOrakel = new Orakel();
+						string sProphezeiung = monOrakel.FragPythia(sUmgebungsbedingung);
+						if(sProphezeiung != null)
+						{
+							Console.WriteLine(sProphezeiung);
+							StreamWriter monEcrivain = new StreamWriter(unClient.GetStream());
+							monEcrivain.Write(sProphezeiung);
+							// Closing the writer flushes the prophecy and also closes the network
+							// stream, which ends the client's connection.
+							monEcrivain.Close();
+						}
+					}
+					catch(IOException ex)
+					{
+						// A client that breaks off its connection ends only its own exchange.
+						Console.WriteLine(ex.Message);
+					}
 				}
 			}
 			catch(Exception ex)
 			{
-				// Any exception ends the loop and stops the server.
+				// Any other exception ends the loop and stops the server.
 				Console.WriteLine(ex.Message);
 			}
 		}		

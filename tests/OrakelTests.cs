@@ -17,6 +17,9 @@ namespace de.quaromex.mellavia.csharp2008.OrakelMaschine
 			monFaden.IsBackground = true;
 			monFaden.Start();
 			Verbinde().Close();
+			TcpClient unAbbrecher = Verbinde();
+			unAbbrecher.LingerState = new LingerOption(true, 0);
+			unAbbrecher.Client.Close();
 			Assert.Contains("wetter", Frage("wetter"));
 			Assert.Contains("ernte", Frage("ernte"));
 			Assert.Contains("port 4711", monProtokoll.ToString());
